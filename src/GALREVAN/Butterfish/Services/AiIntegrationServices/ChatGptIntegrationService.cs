@@ -1,0 +1,69 @@
+using Flurl.Http;
+using Microsoft.Extensions.Configuration;
+
+namespace GALREVAN.Butterfish.Services.AiIntegrationServices;
+
+/// <summary>
+/// Sends a single user message to the chat completions endpoint and returns the text of the first
+/// choice.
+/// </summary>
+public class ChatGptIntegrationService : IOpenAiIntegrationService
+{
+    private readonly string _openAiKey;
+    private const string _chatEndpoint = "https://api.openai.com/v1/chat/completions";
+
+    public ChatGptIntegrationService(IConfiguration configuration)
+    {
+        // Throwing in the constructor makes resolving the service fail when the key is missing.
+        _openAiKey = configuration.GetSection("OpenAiIntegration:ApiKey").Value;
+        if (string.IsNullOrEmpty(_openAiKey))
+        {
+            throw new Exception("OpenAiIntegration:ApiKey configuration cannot be empty.");
+        }
+    }
+
+    public async Task<string> SendQuestion(string question)
+    {
+        var modelName = "gpt-3.5-turbo";
+        var client = BuildClientRequest();
+
+        var message = new
+        {
+            model = modelName,
+            messages = new[]
+            {
+                new
+                {
+                    role = "user",
+                    content = question
+                }
+            },
+            temperature = 0.3
+        };
+
+      // The retry policy is built but the request below is not run through it.
+      var policy = Polly.Policy.Handle<FlurlHttpTimeoutException>()
+          .WaitAndRetry(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
+
+        // Send the HTTP request and get the response
+        var responseString = await client.PostJsonAsync(message).ReceiveString();
+        // Because any HTTP status is allowed, an error body reaches this point. Then choices is
+        // missing and the dynamic access throws.
+        dynamic response = Newtonsoft.Json.JsonConvert.DeserializeObject(responseString);
+        string answer = response.choices[0].message.content;
+
+        return BeautifyAnswer(answer);
+    }
+
+    private string BeautifyAnswer(string answer)
+    {
+        return answer;
+    }
+
+    private IFlurlRequest BuildClientRequest()
+    {
+        return _chatEndpoint
+            .WithOAuthBearerToken(_openAiKey)
+            .AllowAnyHttpStatus();
+    }
+}
