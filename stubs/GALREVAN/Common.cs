@@ -1,6 +1,4 @@
 // Stand-in for the maker's shared framework (GALREVAN.Framework.Common), which is not published.
-using System.Security.Cryptography;
-using System.Text;
 using AutoMapper;
 
 namespace GALREVAN.Framework.Common
@@ -47,17 +45,6 @@ namespace GALREVAN.Framework.Common
         {
             public static readonly IMapper Mapper =
                 new MapperConfiguration(x => x.CreateMap<TSource, TDestination>()).CreateMapper();
-        }
-    }
-
-    public static class GuidUtils
-    {
-        /// <summary>
-        /// The same text always gives the same Guid.
-        /// </summary>
-        public static Guid GenerateGuidFromString(string text)
-        {
-            return new Guid(MD5.HashData(Encoding.UTF8.GetBytes(text)));
         }
     }
 }

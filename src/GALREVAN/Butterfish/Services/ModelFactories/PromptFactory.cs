@@ -14,6 +14,7 @@ public class PromptFactory : IPromptFactory
     public Task<PromptModel> ConvertEntityToPromptModel(BaseCategoryEntity categoryEntity)
     {
         var mapper = AutoMapperUtils.AutoMap<BaseCategoryEntity, PromptModel>(categoryEntity);
+        if (mapper == null) return Task.FromResult(mapper);
         // Stored descriptions are Base64 of the IV followed by the ciphertext. A value that is not
         // in that form throws, so one bad row fails the whole list conversion.
         var desDto = UnicodeEncryptor.Decrypt(mapper.Description);
@@ -48,9 +49,6 @@ public class PromptFactory : IPromptFactory
         // passes to the repository, so the two must stay equal.
         mapper.Type = "DorvoTraPrompts";
         mapper.DisplayName = mapper.Name;
-        // Sets Id to a value derived from the fixed type string, so every mapped entity gets the
-        // same Id whatever the model carried.
-        mapper.Id = GuidUtils.GenerateGuidFromString("DorvoTraPrompts");
 
         // Empty or null descriptions pass through unencrypted.
         string textDecrypt = UnicodeEncryptor.Encrypt(mapper.Description);
