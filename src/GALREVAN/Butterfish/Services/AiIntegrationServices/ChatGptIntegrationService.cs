@@ -10,12 +10,13 @@ namespace GALREVAN.Butterfish.Services.AiIntegrationServices;
 public class ChatGptIntegrationService : IOpenAiIntegrationService
 {
     private readonly string _openAiKey;
-    private const string _chatEndpoint = "https://api.openai.com/v1/chat/completions";
+    private readonly string _chatEndpoint = "https://api.openai.com/v1/chat/completions";
 
     public ChatGptIntegrationService(IConfiguration configuration)
     {
         // Throwing in the constructor makes resolving the service fail when the key is missing.
         _openAiKey = configuration.GetSection("OpenAiIntegration:ApiKey").Value;
+        _chatEndpoint = configuration.GetSection("OpenAiIntegration:Endpoint").Value ?? _chatEndpoint;
         if (string.IsNullOrEmpty(_openAiKey))
         {
             throw new Exception("OpenAiIntegration:ApiKey configuration cannot be empty.");
@@ -41,12 +42,11 @@ public class ChatGptIntegrationService : IOpenAiIntegrationService
             temperature = 0.3
         };
 
-      // The retry policy is built but the request below is not run through it.
       var policy = Polly.Policy.Handle<FlurlHttpTimeoutException>()
-          .WaitAndRetry(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
+          .WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
 
         // Send the HTTP request and get the response
-        var responseString = await client.PostJsonAsync(message).ReceiveString();
+        var responseString = await policy.ExecuteAsync(() => client.PostJsonAsync(message).ReceiveString());
         // Because any HTTP status is allowed, an error body reaches this point. Then choices is
         // missing and the dynamic access throws.
         dynamic response = Newtonsoft.Json.JsonConvert.DeserializeObject(responseString);

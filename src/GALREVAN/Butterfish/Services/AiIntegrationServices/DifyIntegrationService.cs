@@ -10,11 +10,12 @@ namespace GALREVAN.Butterfish.Services.AiIntegrationServices;
 public class DifyIntegrationService : IOpenAiIntegrationService
 {
     private readonly string _openAiKey;
-    private const string _chatEndpoint = "https://chatbot.example/v1/chat-messages";
+    private readonly string _chatEndpoint = "https://chatbot.example/v1/chat-messages";
 
     public DifyIntegrationService(IConfiguration configuration)
     {
         _openAiKey = configuration.GetSection("OpenAiIntegration:ApiKey").Value;
+        _chatEndpoint = configuration.GetSection("OpenAiIntegration:Endpoint").Value ?? _chatEndpoint;
         if (string.IsNullOrEmpty(_openAiKey))
         {
             throw new Exception("OpenAiIntegration:ApiKey configuration cannot be empty.");
@@ -37,10 +38,10 @@ public class DifyIntegrationService : IOpenAiIntegrationService
         };
 
         var policy = Polly.Policy.Handle<FlurlHttpTimeoutException>()
-            .WaitAndRetry(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
+            .WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
 
         // Send the HTTP request and get the response
-        var responseString = await client.PostJsonAsync(message).ReceiveString();
+        var responseString = await policy.ExecuteAsync(() => client.PostJsonAsync(message).ReceiveString());
         dynamic response = Newtonsoft.Json.JsonConvert.DeserializeObject(responseString);
         // If the reply has no answer field, this yields null and not an exception.
         string answer = response.answer;
