@@ -1,3 +1,4 @@
+using Flurl.Http;
 using Flurl.Http.Testing;
 using GALREVAN.Butterfish.Services.AiIntegrationServices;
 using Microsoft.Extensions.DependencyInjection;
@@ -40,6 +41,19 @@ public class ChatServiceTests
         httpTest.ShouldHaveCalled("http://127.0.0.1:5080/v1/chat-messages")
             .WithVerb(HttpMethod.Post).WithOAuthBearerToken("test-key")
             .WithRequestBody("*\"response_mode\":\"blocking\",\"query\":\"Hello?\",\"user\":*");
+    }
+
+    [Fact]
+    public async Task DifyThrowsOnAnErrorStatus()
+    {
+        using var httpTest = new HttpTest();
+        httpTest.RespondWithJson(new { code = "unauthorized", message = "Invalid key" }, 401);
+        using var scope = Wiring.Build();
+
+        var error = await Assert.ThrowsAsync<FlurlHttpException>(() =>
+            ActivatorUtilities.CreateInstance<DifyIntegrationService>(scope.ServiceProvider).SendQuestion("Hello?"));
+
+        Assert.Equal(401, error.StatusCode);
     }
 
     [Fact]

@@ -1,4 +1,6 @@
 using GALREVAN.BaseService.DB;
+using GALREVAN.BaseService.Entities;
+using GALREVAN.Butterfish.Services.Helpers;
 using GALREVAN.Butterfish.Services.Models;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -33,6 +35,21 @@ public class PromptServiceTests : IDisposable
         var row = await _scope.ServiceProvider.GetRequiredService<BaseServiceDbContext>().BaseCategories
             .AsNoTracking().SingleAsync();
         Assert.NotEqual(prompt.Description, row.Description);
+    }
+
+    [Fact]
+    public async Task PromptsStoredEarlierUnderThePromptTypeKeyAreFound()
+    {
+        var dbContext = _scope.ServiceProvider.GetRequiredService<BaseServiceDbContext>();
+        dbContext.BaseCategories.Add(new BaseCategoryEntity
+        {
+            Id = Guid.NewGuid(), ApplicationId = _applicationId, Type = "SonDoPrompts", Code = "old",
+            Name = "Old", Description = UnicodeEncryptor.Encrypt("Stored earlier"), IsActive = true
+        });
+        await dbContext.SaveChangesAsync();
+
+        Assert.Equal("Stored earlier", (await Prompts.FindByCodeAsync(_applicationId, "old")).Description);
+        Assert.Equal("old", Assert.Single(await Prompts.ListAllAsync(_applicationId)).Code);
     }
 
     [Fact]

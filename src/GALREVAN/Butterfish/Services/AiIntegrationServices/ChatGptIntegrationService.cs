@@ -47,8 +47,6 @@ public class ChatGptIntegrationService : IOpenAiIntegrationService
 
         // Send the HTTP request and get the response
         var responseString = await policy.ExecuteAsync(() => client.PostJsonAsync(message).ReceiveString());
-        // Because any HTTP status is allowed, an error body reaches this point. Then choices is
-        // missing and the dynamic access throws.
         dynamic response = Newtonsoft.Json.JsonConvert.DeserializeObject(responseString);
         string answer = response.choices[0].message.content;
 
@@ -63,7 +61,6 @@ public class ChatGptIntegrationService : IOpenAiIntegrationService
     private IFlurlRequest BuildClientRequest()
     {
         return _chatEndpoint
-            .WithOAuthBearerToken(_openAiKey)
-            .AllowAnyHttpStatus();
+            .WithOAuthBearerToken(_openAiKey);
     }
 }

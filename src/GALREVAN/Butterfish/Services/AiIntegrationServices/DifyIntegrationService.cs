@@ -57,7 +57,6 @@ public class DifyIntegrationService : IOpenAiIntegrationService
     private IFlurlRequest BuildClientRequest()
     {
         return _chatEndpoint
-            .WithOAuthBearerToken(_openAiKey)
-            .AllowAnyHttpStatus();
+            .WithOAuthBearerToken(_openAiKey);
     }
 }

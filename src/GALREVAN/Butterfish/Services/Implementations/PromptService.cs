@@ -6,8 +6,8 @@ using GALREVAN.Framework.Common;
 namespace GALREVAN.Butterfish.Services.Implementations;
 
 /// <summary>
-/// All repository calls use the same "DorvoTraPrompts" type, the same one the factory stamps on
-/// saved entities.
+/// All repository calls use the same PromptConstants.PromptTypeKey type, the one stored prompt records
+/// carry and the factory stamps on saved entities.
 /// </summary>
 public class PromptService : IPromptService
 {
@@ -22,14 +22,14 @@ public class PromptService : IPromptService
 
     public async Task<PromptModel> FindAsync(Guid applicationId, Guid id)
     {
-        var entityDto = await _baseCategoryRepository.FindAsync(applicationId, "DorvoTraPrompts", id);
+        var entityDto = await _baseCategoryRepository.FindAsync(applicationId, PromptConstants.PromptTypeKey, id);
         return await _promptFactory.ConvertEntityToPromptModel(entityDto);
     }
 
     public async Task<PromptModel> FindByCodeAsync(Guid applicationId, string code)
     {
         var entityDto =
-            await _baseCategoryRepository.FindByAliasAsync(applicationId, "DorvoTraPrompts", code);
+            await _baseCategoryRepository.FindByAliasAsync(applicationId, PromptConstants.PromptTypeKey, code);
         return await _promptFactory.ConvertEntityToPromptModel(entityDto);
     }
 
@@ -37,14 +37,14 @@ public class PromptService : IPromptService
     {
         var queryModelDto = AutoMapperUtils.AutoMap<BasePromptQueryModel, BaseCategoryQueryModel>(queryModel);
         var entityDto =
-            await _baseCategoryRepository.GetAllAsync(applicationId, "DorvoTraPrompts", queryModelDto);
+            await _baseCategoryRepository.GetAllAsync(applicationId, PromptConstants.PromptTypeKey, queryModelDto);
         return await _promptFactory.ConvertEntityToPromptModel(entityDto);
     }
 
     public async Task<IEnumerable<PromptModel>> ListAllAsync(Guid applicationId)
     {
         var entityDtos =
-            await _baseCategoryRepository.ListAllAsync(applicationId, "DorvoTraPrompts");
+            await _baseCategoryRepository.ListAllAsync(applicationId, PromptConstants.PromptTypeKey);
         return await _promptFactory.ConvertEntityToPromptModel(entityDtos);
     }
 
@@ -52,7 +52,7 @@ public class PromptService : IPromptService
     public async Task<IEnumerable<PromptModel>> ListAllAsync(Guid applicationId, bool includeInactive)
     {
         var entityDtos =
-            await _baseCategoryRepository.ListAllAsync(applicationId, "DorvoTraPrompts");
+            await _baseCategoryRepository.ListAllAsync(applicationId, PromptConstants.PromptTypeKey);
         if (!includeInactive)
         {
             // Filtering happens in memory after loading every prompt of the application.
@@ -69,7 +69,7 @@ public class PromptService : IPromptService
         // Loads all prompts and then filters in memory. Ids that do not exist are skipped, and
         // duplicate ids do not produce duplicate results.
         var entityDtos =
-            (await _baseCategoryRepository.ListAllAsync(applicationId, "DorvoTraPrompts"))
+            (await _baseCategoryRepository.ListAllAsync(applicationId, PromptConstants.PromptTypeKey))
             .Where(x => ids.Contains(x.Id));
         return await _promptFactory.ConvertEntityToPromptModel(entityDtos);
     }
@@ -80,7 +80,7 @@ public class PromptService : IPromptService
         // Code matching is done by the collection's Contains, which for strings is ordinal and
         // case-sensitive.
         var entityDtos =
-            (await _baseCategoryRepository.ListAllAsync(applicationId, "DorvoTraPrompts"))
+            (await _baseCategoryRepository.ListAllAsync(applicationId, PromptConstants.PromptTypeKey))
             .Where(x => codes.Contains(x.Code));
         return await _promptFactory.ConvertEntityToPromptModel(entityDtos);
     }
@@ -90,7 +90,7 @@ public class PromptService : IPromptService
         var dbategoryDto = await _promptFactory.ConvertPromptModelToEntity(prompts);
         // The two flags are passed to the repository as they are; their meaning is defined by the
         // repository.
-        var savedDtos = await _baseCategoryRepository.SaveAsync(applicationId,  "DorvoTraPrompts", dbategoryDto, false, true, actorId);
+        var savedDtos = await _baseCategoryRepository.SaveAsync(applicationId,  PromptConstants.PromptTypeKey, dbategoryDto, false, true, actorId);
 
         return await _promptFactory.ConvertEntityToPromptModel(savedDtos);
     }
@@ -98,14 +98,14 @@ public class PromptService : IPromptService
     public async Task<PromptModel> DeleteAsync(Guid applicationId, Guid id, Guid actorId)
     {
         var deleteDto =
-            await _baseCategoryRepository.DeleteAsync(applicationId,  "DorvoTraPrompts", id, actorId);
+            await _baseCategoryRepository.DeleteAsync(applicationId,  PromptConstants.PromptTypeKey, id, actorId);
         return await _promptFactory.ConvertEntityToPromptModel(deleteDto);
     }
 
     public async Task<IEnumerable<PromptModel>> DeleteManyAsync(Guid applicationId, Guid[] deleteIds, Guid actorId)
     {
         var deleteDtos =
-            await _baseCategoryRepository.DeleteManyAsync(applicationId,  "DorvoTraPrompts",
+            await _baseCategoryRepository.DeleteManyAsync(applicationId,  PromptConstants.PromptTypeKey,
                 deleteIds, actorId);
         return await _promptFactory.ConvertEntityToPromptModel(deleteDtos);
     }
@@ -118,7 +118,7 @@ public class PromptService : IPromptService
         string code)
     {
         var findDto =
-            await _baseCategoryRepository.FindByAliasAsync(applicationId, "DorvoTraPrompts", code);
+            await _baseCategoryRepository.FindByAliasAsync(applicationId, PromptConstants.PromptTypeKey, code);
         if (findDto== null) return true;
         if (promptId != null && promptId != Guid.Empty && findDto.Id == promptId)
         {

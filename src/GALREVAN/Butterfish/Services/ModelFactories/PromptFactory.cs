@@ -47,7 +47,7 @@ public class PromptFactory : IPromptFactory
         var mapper = AutoMapperUtils.AutoMap<PromptModel, BaseCategoryEntity>(model);
         // Every saved prompt is tagged with the same category type string that PromptService
         // passes to the repository, so the two must stay equal.
-        mapper.Type = "DorvoTraPrompts";
+        mapper.Type = PromptConstants.PromptTypeKey;
         mapper.DisplayName = mapper.Name;
 
         // Empty or null descriptions pass through unencrypted.
