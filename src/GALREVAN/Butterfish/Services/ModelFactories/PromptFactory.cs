@@ -13,13 +13,12 @@ public class PromptFactory : IPromptFactory
     public const string PromptDescriptionKey = "promptDescription";
     public Task<PromptModel> ConvertEntityToPromptModel(BaseCategoryEntity categoryEntity)
     {
-        var mapper = AutoMapperUtils.AutoMap<BaseCategoryEntity, PromptModel>(categoryEntity);
-        if (mapper == null) return Task.FromResult(mapper);
+        var model = AutoMapperUtils.AutoMap<BaseCategoryEntity, PromptModel>(categoryEntity);
+        if (model == null) return Task.FromResult(model);
         // Stored descriptions are Base64 of the IV followed by the ciphertext. A value that is not
         // in that form throws, so one bad row fails the whole list conversion.
-        var desDto = UnicodeEncryptor.Decrypt(mapper.Description);
-        mapper.Description = desDto;
-        return Task.FromResult(mapper);
+        model.Description = UnicodeEncryptor.Decrypt(model.Description);
+        return Task.FromResult(model);
     }
 
     public async Task<IEnumerable<PromptModel>> ConvertEntityToPromptModel(
@@ -44,16 +43,15 @@ public class PromptFactory : IPromptFactory
     public async Task<BaseCategoryEntity> ConvertPromptModelToEntity(PromptModel model)
     {
         await Task.Delay(0);
-        var mapper = AutoMapperUtils.AutoMap<PromptModel, BaseCategoryEntity>(model);
+        var entity = AutoMapperUtils.AutoMap<PromptModel, BaseCategoryEntity>(model);
         // Every saved prompt is tagged with the same category type string that PromptService
         // passes to the repository, so the two must stay equal.
-        mapper.Type = PromptConstants.PromptTypeKey;
-        mapper.DisplayName = mapper.Name;
+        entity.Type = PromptConstants.PromptTypeKey;
+        entity.DisplayName = entity.Name;
 
         // Empty or null descriptions pass through unencrypted.
-        string textDecrypt = UnicodeEncryptor.Encrypt(mapper.Description);
-        mapper.Description = textDecrypt;
-        return mapper;
+        entity.Description = UnicodeEncryptor.Encrypt(entity.Description);
+        return entity;
     }
 
     public async Task<IEnumerable<BaseCategoryEntity>> ConvertPromptModelToEntity(IEnumerable<PromptModel> models)
