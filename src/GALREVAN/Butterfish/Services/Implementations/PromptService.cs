@@ -56,14 +56,13 @@ public class PromptService : IPromptService
         if (!includeInactive)
         {
             // Filtering happens in memory after loading every prompt of the application.
-            var newEntityDtos = entityDtos.Where(x => x.IsActive);
-            return await _promptFactory.ConvertEntityToPromptModel(newEntityDtos);
+            return await _promptFactory.ConvertEntityToPromptModel(entityDtos.Where(x => x.IsActive));
         }
 
         return await _promptFactory.ConvertEntityToPromptModel(entityDtos);
     }
 
-    public async Task<IEnumerable<PromptModel>> ListByIdsAsync(Guid         applicationId,
+    public async Task<IEnumerable<PromptModel>> ListByIdsAsync(Guid applicationId,
         IEnumerable<Guid> ids)
     {
         // Loads all prompts and then filters in memory. Ids that do not exist are skipped, and
@@ -74,7 +73,7 @@ public class PromptService : IPromptService
         return await _promptFactory.ConvertEntityToPromptModel(entityDtos);
     }
 
-    public async Task<IEnumerable<PromptModel>> ListByCodesAsync(Guid           applicationId,
+    public async Task<IEnumerable<PromptModel>> ListByCodesAsync(Guid applicationId,
         IEnumerable<string> codes)
     {
         // Code matching is done by the collection's Contains, which for strings is ordinal and
@@ -87,10 +86,10 @@ public class PromptService : IPromptService
 
     public async Task<IEnumerable<PromptModel>> SaveAsync(Guid applicationId, IEnumerable<PromptModel> prompts, Guid actorId)
     {
-        var dbategoryDto = await _promptFactory.ConvertPromptModelToEntity(prompts);
+        var categoryDtos = await _promptFactory.ConvertPromptModelToEntity(prompts);
         // The two flags are passed to the repository as they are; their meaning is defined by the
         // repository.
-        var savedDtos = await _baseCategoryRepository.SaveAsync(applicationId,  PromptConstants.PromptTypeKey, dbategoryDto, false, true, actorId);
+        var savedDtos = await _baseCategoryRepository.SaveAsync(applicationId, PromptConstants.PromptTypeKey, categoryDtos, false, true, actorId);
 
         return await _promptFactory.ConvertEntityToPromptModel(savedDtos);
     }
@@ -98,14 +97,14 @@ public class PromptService : IPromptService
     public async Task<PromptModel> DeleteAsync(Guid applicationId, Guid id, Guid actorId)
     {
         var deleteDto =
-            await _baseCategoryRepository.DeleteAsync(applicationId,  PromptConstants.PromptTypeKey, id, actorId);
+            await _baseCategoryRepository.DeleteAsync(applicationId, PromptConstants.PromptTypeKey, id, actorId);
         return await _promptFactory.ConvertEntityToPromptModel(deleteDto);
     }
 
     public async Task<IEnumerable<PromptModel>> DeleteManyAsync(Guid applicationId, Guid[] deleteIds, Guid actorId)
     {
         var deleteDtos =
-            await _baseCategoryRepository.DeleteManyAsync(applicationId,  PromptConstants.PromptTypeKey,
+            await _baseCategoryRepository.DeleteManyAsync(applicationId, PromptConstants.PromptTypeKey,
                 deleteIds, actorId);
         return await _promptFactory.ConvertEntityToPromptModel(deleteDtos);
     }
@@ -119,7 +118,7 @@ public class PromptService : IPromptService
     {
         var findDto =
             await _baseCategoryRepository.FindByAliasAsync(applicationId, PromptConstants.PromptTypeKey, code);
-        if (findDto== null) return true;
+        if (findDto == null) return true;
         if (promptId != null && promptId != Guid.Empty && findDto.Id == promptId)
         {
             return true;
