@@ -8,13 +8,13 @@ using GALREVAN.Framework.Common;
 /// </summary>
 public interface IPromptFactory
 {
-    Task<PromptModel> ConvertEntityToPromptModel(BaseCategoryEntity     categoryEntity);
+    Task<PromptModel> ConvertEntityToPromptModel(BaseCategoryEntity categoryEntity);
     Task<IEnumerable<PromptModel>> ConvertEntityToPromptModel(IEnumerable<BaseCategoryEntity> categoryEntities);
     /// <summary>
     /// Keeps the paging totals and converts only the page content.
     /// </summary>
-    Task<Pagination<PromptModel>> ConvertEntityToPromptModel(Pagination<BaseCategoryEntity>         paged);
+    Task<Pagination<PromptModel>> ConvertEntityToPromptModel(Pagination<BaseCategoryEntity> paged);
 
-    Task<BaseCategoryEntity>     ConvertPromptModelToEntity(PromptModel model);
+    Task<BaseCategoryEntity> ConvertPromptModelToEntity(PromptModel model);
     Task<IEnumerable<BaseCategoryEntity>> ConvertPromptModelToEntity(IEnumerable<PromptModel> models);
 }

@@ -33,7 +33,7 @@ public interface IPromptService
     /// includeInactive dùng để phân biệt giữa lấy toàn bộ danh sách
     /// và 1 danh sách con gồm các phần tử IsActive=true.
     /// </summary>
-    Task<IEnumerable<PromptModel>> ListAllAsync(Guid applicationI, bool includeInactive);
+    Task<IEnumerable<PromptModel>> ListAllAsync(Guid applicationId, bool includeInactive);
 
     /// <summary>
     /// Ids with no matching prompt are left out without any error.
@@ -48,12 +48,12 @@ public interface IPromptService
     /// <summary>
     /// Lưu danh sách 1 mẫu prompt dựa vào applicationId, typeCode
     /// </summary>
-    Task<IEnumerable<PromptModel>> SaveAsync(Guid applicationId, IEnumerable<PromptModel> prompts,Guid actorId);
+    Task<IEnumerable<PromptModel>> SaveAsync(Guid applicationId, IEnumerable<PromptModel> prompts, Guid actorId);
 
     /// <summary>
     /// Xóa 1 mẫu prompt dựa vào applicationId, typeCode, id
     /// </summary>
-    Task<PromptModel> DeleteAsync(Guid applicationId, Guid id,  Guid actorId);
+    Task<PromptModel> DeleteAsync(Guid applicationId, Guid id, Guid actorId);
 
     /// <summary>
     /// Xóa 1 mẫu prompt dựa vào applicationId, typeCode, deleteIds (mảng id)

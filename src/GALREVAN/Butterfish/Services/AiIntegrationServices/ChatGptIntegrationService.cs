@@ -42,8 +42,8 @@ public class ChatGptIntegrationService : IOpenAiIntegrationService
             temperature = 0.3
         };
 
-      var policy = Polly.Policy.Handle<FlurlHttpTimeoutException>()
-          .WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
+        var policy = Polly.Policy.Handle<FlurlHttpTimeoutException>()
+            .WaitAndRetryAsync(3, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)));
 
         // Send the HTTP request and get the response
         var responseString = await policy.ExecuteAsync(() => client.PostJsonAsync(message).ReceiveString());
